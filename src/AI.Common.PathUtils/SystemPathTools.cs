@@ -1,0 +1,27 @@
+/*
+ * Helpers that make SystemPath values from text and list the files of a folder.
+ */
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace AI.Common.PathUtils
+{
+    public static class SystemPathTools
+    {
+        public static SystemPath AsPath(this string path) => new SystemPath(path);
+
+        /// <summary>
+        /// With extension false the listed paths drop their file extension.
+        /// </summary>
+        public static IEnumerable<SystemPath> EnumerateFiles(SystemPath directory, bool extension = true, CancellationToken cancellationToken = default)
+        {
+            foreach (var file in Directory.EnumerateFiles(directory.ToString()))
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+                yield return new SystemPath(extension ? file : Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file)));
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Report file formats.
+ */
+namespace AI.Domain.Report.Enums
+{
+    public enum ReportFormatType
+    {
+        HTML,
+        XML
+    }
+}

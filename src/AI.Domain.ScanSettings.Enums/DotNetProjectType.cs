@@ -1,0 +1,12 @@
+/*
+ * How a .NET project is laid out.
+ */
+namespace AI.Domain.ScanSettings.Enums
+{
+    public enum DotNetProjectType
+    {
+        NotSpecified,
+        Solution,
+        WebSite
+    }
+}
