@@ -11,36 +11,38 @@ namespace AI.Common.PathUtils
     {
         private readonly string _value;
 
+        private string Value => _value ?? string.Empty;
+
         public SystemPath(string value)
         {
-            _value = value ?? string.Empty;
+            _value = value;
         }
 
         public static SystemPath GetCurrentDirectory() => new SystemPath(Directory.GetCurrentDirectory());
 
         public static SystemPath GetExecutingDirectory() => new SystemPath(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
 
-        public bool IsEmpty() => string.IsNullOrEmpty(_value);
+        public bool IsEmpty() => string.IsNullOrEmpty(Value);
 
-        public bool IsValid() => !IsEmpty() && _value.IndexOfAny(Path.GetInvalidPathChars()) < 0;
+        public bool IsValid() => !IsEmpty() && Value.IndexOfAny(Path.GetInvalidPathChars()) < 0;
 
-        public bool IsRooted() => Path.IsPathRooted(_value);
+        public bool IsRooted() => Path.IsPathRooted(Value);
 
-        public SystemPath GetFullPath() => IsEmpty() ? this : new SystemPath(Path.GetFullPath(_value));
+        public SystemPath GetFullPath() => IsEmpty() ? this : new SystemPath(Path.GetFullPath(Value));
 
-        public SystemPath GetDirectoryPath() => new SystemPath(Path.GetDirectoryName(_value.TrimEnd('/', '\\')));
+        public SystemPath GetDirectoryPath() => new SystemPath(Path.GetDirectoryName(Value.TrimEnd('/', '\\')));
 
-        public string GetName() => Path.GetFileName(_value.TrimEnd('/', '\\'));
+        public string GetName() => Path.GetFileName(Value.TrimEnd('/', '\\'));
 
-        public string GetNameWithoutExtension() => Path.GetFileNameWithoutExtension(_value);
+        public string GetNameWithoutExtension() => Path.GetFileNameWithoutExtension(Value);
 
-        public SystemPath Append(string part) => new SystemPath(Path.Combine(_value, part));
+        public SystemPath Append(string part) => new SystemPath(Path.Combine(Value, part));
 
-        public SystemPath Append(SystemPath part) => Append(part._value);
+        public SystemPath Append(SystemPath part) => Append(part.Value);
 
-        public bool FileExists() => File.Exists(_value);
+        public bool FileExists() => File.Exists(Value);
 
-        public bool DirectoryExists() => Directory.Exists(_value);
+        public bool DirectoryExists() => Directory.Exists(Value);
 
         public bool Exists(out bool isDirectory)
         {
@@ -48,13 +50,13 @@ namespace AI.Common.PathUtils
             return isDirectory || FileExists();
         }
 
-        public SystemPath EnsureTrailingSlash() => _value.EndsWith(Path.DirectorySeparatorChar) ? this : new SystemPath(_value + Path.DirectorySeparatorChar);
+        public SystemPath EnsureTrailingSlash() => Value.EndsWith(Path.DirectorySeparatorChar) ? this : new SystemPath(Value + Path.DirectorySeparatorChar);
 
-        public SystemPath TrimTrailingSlashes() => _value.Length > 1 ? new SystemPath(_value.TrimEnd('/', '\\')) : this;
+        public SystemPath TrimTrailingSlashes() => Value.Length > 1 ? new SystemPath(Value.TrimEnd('/', '\\')) : this;
 
         public SystemPath TrimStartCurrentDirectoryNotation()
         {
-            var value = _value;
+            var value = Value;
             while (value.StartsWith("./") || value.StartsWith(".\\"))
             {
                 value = value.Substring(2);
@@ -65,16 +67,16 @@ namespace AI.Common.PathUtils
 
         public SystemPath OrIfEmpty(SystemPath other) => IsEmpty() ? other : this;
 
-        public Stream OpenFile(FileMode mode, FileAccess access) => File.Open(_value, mode, access);
+        public Stream OpenFile(FileMode mode, FileAccess access) => File.Open(Value, mode, access);
 
-        public bool Equals(SystemPath other) => string.Equals(_value.TrimEnd('/', '\\'), other._value.TrimEnd('/', '\\'), StringComparison.Ordinal);
+        public bool Equals(SystemPath other) => string.Equals(Value.TrimEnd('/', '\\'), other.Value.TrimEnd('/', '\\'), StringComparison.Ordinal);
 
         public bool Equals(string other) => Equals(new SystemPath(other));
 
         public override bool Equals(object obj) => obj is SystemPath other && Equals(other);
 
-        public override int GetHashCode() => _value.TrimEnd('/', '\\').GetHashCode();
+        public override int GetHashCode() => Value.TrimEnd('/', '\\').GetHashCode();
 
-        public override string ToString() => _value ?? string.Empty;
+        public override string ToString() => Value;
     }
 }
