@@ -13,14 +13,15 @@ namespace AI.Common.PathUtils
         public static SystemPath AsPath(this string path) => new SystemPath(path);
 
         /// <summary>
-        /// With extension false the listed paths drop their file extension.
+        /// With extension true only files whose names have an extension are listed; paths keep
+        /// their full names either way.
         /// </summary>
         public static IEnumerable<SystemPath> EnumerateFiles(SystemPath directory, bool extension = true, CancellationToken cancellationToken = default)
         {
-            foreach (var file in Directory.EnumerateFiles(directory.ToString()))
+            foreach (var file in Directory.EnumerateFiles(directory.ToString()).Where(f => !extension || Path.HasExtension(f)))
             {
                 cancellationToken.ThrowIfCancellationRequested();
-                yield return new SystemPath(extension ? file : Path.Combine(Path.GetDirectoryName(file), Path.GetFileNameWithoutExtension(file)));
+                yield return new SystemPath(file);
             }
         }
     }
