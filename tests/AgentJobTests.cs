@@ -6,7 +6,9 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using AI.ScanAgent;
+using AI.Common.PathUtils;
 using AI.Domain.SettingsFile;
+using AI.ScanAgent.Common.Abstract;
 using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json;
 using ScanServer;
@@ -179,6 +181,26 @@ namespace AI.ScanAgent.Common.Tests
             Assert.Contains("AI.UX 1.0.0", output);
         }
 
+        private sealed class FolderVersionProvider(SystemPath folder) : BaseVersionProvider(folder)
+        {
+            protected override string InstallerComponentName => "ApplicationInspector";
+
+            protected override string ClientComponentName => "AI.UX";
+        }
+
+        [Fact]
+        public void VersionsAreReadAgainAfterAMalformedFile()
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            var versionsFile = Path.Combine(folder, "versions.json");
+            File.WriteAllText(versionsFile, "{bad");
+            var provider = new FolderVersionProvider(SystemPathTools.AsPath(folder));
+
+            Assert.ThrowsAny<JsonException>(() => provider.GetComponentVersions());
+            File.WriteAllText(versionsFile, "{\"AI.UX\":\"1.0.0\"}");
+            Assert.Equal("1.0.0", provider.ClientVersion?.Version);
+        }
+
         [Fact]
         public async Task HelpPrintsOptions()
         {
@@ -194,6 +216,7 @@ namespace AI.ScanAgent.Common.Tests
         [InlineData(4, "--project-name", "Unknown")]
         [InlineData(9, "--reports", "XML")]
         [InlineData(11, "--reports", "HTML")]
+        [InlineData(11, "--reports", "XML,foo", "--reports-folder", ".")]
         [InlineData(11, "--report-type", "Unknown", "--reports-folder", ".")]
         [InlineData(8, "--project-settings-file", "missing.aiproj")]
         [InlineData(36, "--project-settings-file", "data/bad-version.aiproj")]

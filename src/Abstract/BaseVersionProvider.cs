@@ -45,8 +45,8 @@ namespace AI.ScanAgent.Common.Abstract
 
         public IReadOnlyDictionary<string, ComponentVersion> GetComponentVersions()
         {
-            // After the first call, the same cached dictionary is returned and the file is not
-            // read again.
+            // After the first call that reads the file, the same cached dictionary is returned and
+            // the file is not read again.
             if (_componentVersions != null)
             {
                 return _componentVersions;
@@ -55,7 +55,6 @@ namespace AI.ScanAgent.Common.Abstract
             var versionsFilePath = _versionsDirectoryPath.Append("versions.json");
             
             var result = new Dictionary<string, ComponentVersion>();
-            _componentVersions = result;
 
             if (versionsFilePath.FileExists())
             {
@@ -79,7 +78,7 @@ namespace AI.ScanAgent.Common.Abstract
             var applicationInspectorVersion = Assembly.GetEntryAssembly()?.GetName().Version?.ToString();
             result.TryAdd("ApplicationInspector", new ComponentVersion("ApplicationInspector", applicationInspectorVersion));
 
-            return _componentVersions;
+            return _componentVersions = result;
         }
     }
 }

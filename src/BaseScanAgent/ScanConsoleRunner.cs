@@ -558,9 +558,9 @@ namespace AI.ScanAgent.Common.BaseScanAgent
             {
                 // The accepted names are every ReportFormatType name plus "WAF".
                 string[] outputFormats = Enum.GetValues(typeof(ReportFormatType)).Cast<ReportFormatType>().Select(x => x.ToString()).Union(new[] { "WAF" }).ToArray();
-                // Fails only when none of the comma-separated entries matches an accepted name.
-                // For example, "WAF,foo" passes because WAF matches, while "foo,bar" fails.
-                if (CommandParameters.Reports.Split(',').All(x => !outputFormats.Any(y => y.Equals(x, StringComparison.OrdinalIgnoreCase))))
+                // Fails when any of the comma-separated entries matches no accepted name.
+                // For example, "WAF,XML" passes, while "WAF,foo" fails.
+                if (CommandParameters.Reports.Split(',').Any(x => !outputFormats.Any(y => y.Equals(x.Trim(), StringComparison.OrdinalIgnoreCase))))
                 {
                     Console.WriteLine("Invalid value for the --reports parameter.  Supported report formats: " + string.Join(", ", outputFormats));
                     return false;
