@@ -18,27 +18,27 @@ namespace AI.ScanAgent.Common.Exceptions
             // any type that has that name.
             return ex.GetType().Name switch
             {
-                nameof(ReportEmailSendingException) => 7,
-                nameof(ProjectNotFoundException) => 4,
-                nameof(InvalidLicenseException) => 3,
-                nameof(MyDirectoryNotFoundException) => 2,
-                "InvalidCertificateException" => 12,
-                "InvalidCertificatePasswordException" => 23,
-                nameof(ScanRemovedException) or nameof(ScanDequeuedException) => 13,
-                nameof(InvalidPoliciesException) => 17,
-                nameof(InvalidReportsFolderException) => 9,
-                nameof(InvalidSettingsException) => 5,
-                nameof(InvalidServerCertificateException) => 24,
-                "InvalidServerUriException" => 25,
-                "InvalidAccessTokenException" => 29,
-                nameof(ProjectScanIsAlreadyRunningException) => 31,
-                nameof(ProjectDeletedException) => 13,
-                nameof(FailedRefreshSourcesException) => 33,
-                nameof(InvalidBlackBoxSettingsException) => 35,
-                nameof(InvalidProjectSettingsVersionException) => 36,
-                nameof(ScanStoppedException) => 100,
-                nameof(FailedScanException) => 100,
-                _ => 1000
+                nameof(ReportEmailSendingException) => (int) ExitCode.EmailSendingError,
+                nameof(ProjectNotFoundException) => (int) ExitCode.ProjectNotFoundError,
+                nameof(InvalidLicenseException) => (int) ExitCode.LicenseInvalidError,
+                nameof(MyDirectoryNotFoundException) => (int) ExitCode.FileOrDirNotFoundError,
+                "InvalidCertificateException" => (int) ExitCode.CertificateNotFoundError,
+                "InvalidCertificatePasswordException" => (int) ExitCode.IncorrectCertificatePassword,
+                nameof(ScanRemovedException) or nameof(ScanDequeuedException) => (int) ExitCode.ScanQueueCancellationError,
+                nameof(InvalidPoliciesException) => (int) ExitCode.InvalidPolicies,
+                nameof(InvalidReportsFolderException) => (int) ExitCode.InvalidReportsFolderPathError,
+                nameof(InvalidSettingsException) => (int) ExitCode.ProjectSettingsInvalid,
+                nameof(InvalidServerCertificateException) => (int) ExitCode.ServerCertificateNotFoundError,
+                "InvalidServerUriException" => (int) ExitCode.InvalidServerUrl,
+                "InvalidAccessTokenException" => (int) ExitCode.InvalidAccessTokenError,
+                nameof(ProjectScanIsAlreadyRunningException) => (int) ExitCode.AnotherScanIsAlreadyRunning,
+                nameof(ProjectDeletedException) => (int) ExitCode.ScanQueueCancellationError,
+                nameof(FailedRefreshSourcesException) => (int) ExitCode.ErrorOnRefreshSource,
+                nameof(InvalidBlackBoxSettingsException) => (int) ExitCode.InvalidBlackBoxSettingsError,
+                nameof(InvalidProjectSettingsVersionException) => (int) ExitCode.InvalidAiProjVersion,
+                nameof(ScanStoppedException) => (int) ExitCode.ScanCanceled,
+                nameof(FailedScanException) => (int) ExitCode.ScanCanceled,
+                _ => (int) ExitCode.UnknownError
             };
         }
     }
