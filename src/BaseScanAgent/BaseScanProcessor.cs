@@ -58,17 +58,17 @@ namespace AI.ScanAgent.Common.BaseScanAgent
                 return true;
             }
 
-            var selectedReportTEmplate = await GetSelectedReportTemplateAsync();
+            var selectedReportTemplate = await GetSelectedReportTemplateAsync();
             // A null lookup result means the requested template does not exist. The method returns
             // false without touching SelectedReportTemplate, so any earlier value is left in
             // place.
-            if (selectedReportTEmplate == null)
+            if (selectedReportTemplate == null)
             {
                 Console.WriteLine("Invalid --report-type value. The report template is not found");
                 return false;
             }
 
-            SelectedReportTemplate = selectedReportTEmplate;
+            SelectedReportTemplate = selectedReportTemplate;
 
             return true;
         }

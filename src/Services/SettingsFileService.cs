@@ -82,9 +82,8 @@ namespace AI.ScanAgent.Common.Services
             // Needs a PreviousSettingFile to AiprojSettingsFile map in the injected mapper's
             // configuration; AutoMapper throws when none exists.
             AiprojSettingsFile result = _mapper.Map<AiprojSettingsFile>(previousSettingFile);
-            JObject jDefaultProjSettings = JObject.FromObject(result);
 
-            return jDefaultProjSettings;
+            return JObject.FromObject(result);
         }
 
         public async Task ValidateSettingsFileAsync(string json)
@@ -98,10 +97,10 @@ namespace AI.ScanAgent.Common.Services
             ICollection<ValidationError> validationErrors = schema.Validate(json);
             if (validationErrors.IsEmpty() == false)
             {
-                var errorMesages = GetErrorMessages(validationErrors);
+                var errorMessages = GetErrorMessages(validationErrors);
                 // Duplicates are dropped because different oneOf branches can yield the same path
                 // and kind.
-                foreach (string errorMessage in errorMesages.ToHashSet())
+                foreach (string errorMessage in errorMessages.ToHashSet())
                 {
                     _logger.LogError(errorMessage);
                 }
@@ -139,13 +138,13 @@ namespace AI.ScanAgent.Common.Services
             }
         }
 
-        private void ValidateVersion(Version currentVersion)
+        private void ValidateVersion(Version version)
         {
             var prevVersion = new Version(PreviousRelease);
-            var currentVer = new Version(CurrentRelease);
+            var currentVersion = new Version(CurrentRelease);
             // Bounds are inclusive, so 1.0 and 1.1 pass while 0.9 and 1.2 throw. 1.1.0 also
             // throws, because Version ranks a missing build part below 0.
-            if (currentVersion.CompareTo(prevVersion) < 0 || currentVersion.CompareTo(currentVer) > 0)
+            if (version.CompareTo(prevVersion) < 0 || version.CompareTo(currentVersion) > 0)
             {
                 throw new InvalidProjectSettingsVersionException("Invalid .aiproj settings file version");
             }
