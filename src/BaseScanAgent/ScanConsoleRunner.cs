@@ -534,12 +534,10 @@ namespace AI.ScanAgent.Common.BaseScanAgent
                     return false;
                 }
 
-                var externalHtmlFlag = html;
-                var externalXmlFlag = xml;
                 var userReportFlag = !string.IsNullOrWhiteSpace(CommandParameters.UserReportName);
 
                 // An HTML format needs a user report name; without one, validation fails.
-                if (externalHtmlFlag && !userReportFlag)
+                if (html && !userReportFlag)
                 {
                     Console.WriteLine("Invalid value for the --report-type parameter.");
                     return false;
@@ -547,7 +545,7 @@ namespace AI.ScanAgent.Common.BaseScanAgent
 
                 // XML combined with a user report name fails only when the report type was also
                 // set explicitly.
-                if (CommandParameters.ReportTypeHasBeenSetByUser && userReportFlag && externalXmlFlag)
+                if (CommandParameters.ReportTypeHasBeenSetByUser && userReportFlag && xml)
                 {
                     Console.WriteLine("Invalid combination of values for --report-type and --reports.");
                     return false;
