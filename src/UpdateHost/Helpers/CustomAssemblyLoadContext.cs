@@ -72,14 +72,14 @@ namespace AI.ScanAgent.Common.UpdateHost.Helpers
             // Candidate names are the directory's file names without extension, minus the current
             // assembly's own name. A reference is loaded only when some file shares its name, and
             // then it is loaded from Name plus .dll.
-            List<string> testAssemblies = SystemPathTools.EnumerateFiles(directory, extension: false, cancellationToken: CancellationToken.None).Select(x => x.GetNameWithoutExtension()).Where(x => x != assemblyName).ToList();
+            List<string> directoryAssemblyNames = SystemPathTools.EnumerateFiles(directory, extension: false, cancellationToken: CancellationToken.None).Select(x => x.GetNameWithoutExtension()).Where(x => x != assemblyName).ToList();
 
             foreach (AssemblyName currentName in assembly.GetReferencedAssemblies().Where(x =>
                          !loadedAssemblies.Contains(x.Name) && x.Name != PrivateCoreLibName).ToList())
             {
                 // Checked again because the list was copied before the loop, and a deeper call
                 // made by an earlier iteration may have loaded this name since.
-                if (testAssemblies.Contains(currentName.Name) && !loadedAssemblies.Contains(currentName.Name))
+                if (directoryAssemblyNames.Contains(currentName.Name) && !loadedAssemblies.Contains(currentName.Name))
                 {
                     string assemblyFileName = currentName.Name + ".dll";
                     SystemPath assemblyFullName = directory.Append(assemblyFileName);
