@@ -79,7 +79,7 @@ namespace AI.ScanAgent.Common.Tests
         [Fact]
         public async Task ScanByProjectNameCreatesProjectAndWaitsForCompletion()
         {
-            var (code, output) = await Agent("--project-name", "Job1", "--create-project");
+            var (code, output) = await Agent("--project-name", "ScanByName", "--create-project");
 
             Assert.Equal(0, code);
             Assert.Contains("In queue: started!", output);
@@ -98,7 +98,7 @@ namespace AI.ScanAgent.Common.Tests
         [Fact]
         public async Task RerunOfScanResultStartsNewScan()
         {
-            var (projectId, scanResultId) = await StartScanAsync("Job3");
+            var (projectId, scanResultId) = await StartScanAsync("Rerun");
 
             var (code, output) = await Agent("--project-id", projectId, "--scan-result-id", scanResultId);
 
@@ -110,7 +110,7 @@ namespace AI.ScanAgent.Common.Tests
         [Fact]
         public async Task StatusPrintsStageProgressAndIssueCounts()
         {
-            var (projectId, scanResultId) = await StartScanAsync("Job4");
+            var (projectId, scanResultId) = await StartScanAsync("Status");
 
             await Agent("--status", "--project-id", projectId, "--scan-result-id", scanResultId);
             var (code, output) = await Agent("--status", "--project-id", projectId, "--scan-result-id", scanResultId);
@@ -123,24 +123,24 @@ namespace AI.ScanAgent.Common.Tests
         [Fact]
         public async Task PolicyUpdateSendsPolicyFile()
         {
-            await StartScanAsync("Job5");
+            await StartScanAsync("Policy");
             var policy = Path.Combine(_target, "policy.json");
             File.WriteAllText(policy, "{\"Rules\":[]}");
 
-            var (code, output) = await Agent("--project-name", "Job5", "--policy-settings-file", policy, "--scan-off");
+            var (code, output) = await Agent("--project-name", "Policy", "--policy-settings-file", policy, "--scan-off");
 
             Assert.Equal(0, code);
-            Assert.Contains("The policy of project Job5 is updated", output);
+            Assert.Contains("The policy of project Policy is updated", output);
             File.WriteAllText(policy, "not json");
-            Assert.Equal(17, (await Agent("--project-name", "Job5", "--policy-settings-file", policy, "--scan-off")).Code);
+            Assert.Equal(17, (await Agent("--project-name", "Policy", "--policy-settings-file", policy, "--scan-off")).Code);
         }
 
         [Fact]
         public async Task ListPrintsScanResultsOfProject()
         {
-            var (_, scanResultId) = await StartScanAsync("Job6");
+            var (_, scanResultId) = await StartScanAsync("Listing");
 
-            var (code, output) = await Agent("--project-name", "Job6", "--list-results");
+            var (code, output) = await Agent("--project-name", "Listing", "--list-results");
 
             Assert.Equal(0, code);
             Assert.Contains(scanResultId, output);
@@ -164,8 +164,8 @@ namespace AI.ScanAgent.Common.Tests
         {
             var folder = Directory.CreateTempSubdirectory().FullName;
 
-            var xml = await Agent("--project-name", "Job8", "--create-project", "--reports", "XML", "--reports-folder", folder);
-            var html = await Agent("--project-name", "Job8", "--reports", "HTML", "--report-type", "OWASP Top 10", "--reports-folder", folder);
+            var xml = await Agent("--project-name", "Reports", "--create-project", "--reports", "XML", "--reports-folder", folder);
+            var html = await Agent("--project-name", "Reports", "--reports", "HTML", "--report-type", "OWASP Top 10", "--reports-folder", folder);
 
             Assert.Equal((0, 0), (xml.Code, html.Code));
             Assert.Contains("Template=\"Scan result\"", File.ReadAllText(Directory.GetFiles(folder, "*.xml").Single()));
